@@ -767,9 +767,8 @@ public class NetReceiver : Singleton<NetReceiver>
 		int allMailNum = res.totalMailNum;
         if (res.errorCode == 10000)
         {
-			// The inbox is cleared only when the counter is zero. The shown code sets it only to 1
-			// or increments it.
-			if(mailNumReceived==0) {
+			// The first page (counter 1) clears the inbox, so a new listing replaces it.
+			if(mailNumReceived==1) {
 				Singleton<Globals>.Instance.MMailManager.ClearBoxMail();
 			}
             foreach (sg.Mail_Proto item in res.mail)

@@ -300,6 +300,14 @@ public class NetSender
     [PacketSequence(PacketOpcode.C2GS_OSS_GET_BUCKET_KEY_REQ, true, false)]
     public void RequestOssKey(int keyType)
     {
+        Packet pak = new Packet();
+
+        C2GS_OSS_Get_Bucket_Key_Req req = new C2GS_OSS_Get_Bucket_Key_Req();
+        req.keyType = keyType;
+
+        pak.m_object = (object)req;
+        pak.m_packetType = PacketOpcode.C2GS_OSS_GET_BUCKET_KEY_REQ;
+        Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
 
     [PacketSequence(PacketOpcode.C2GS_OSS_GET_BUCKET_REQ, true, false)]
@@ -417,6 +425,7 @@ public class NetSender
         req.logBody = logBodydata;
 		pak.m_object = (object)req;
         pak.m_packetType = PacketOpcode.C2GS_Md_Log_Req;
+        Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
 
     public void SendDuihuanma(string Duihuanma)

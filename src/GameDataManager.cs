@@ -1,0 +1,6 @@
+using Assets.MonkeyScript;
+
+public class GameDataManager
+{
+    public MonkeyPlayerData MActorData = new MonkeyPlayerData();
+}

@@ -1,0 +1,46 @@
+/// <summary>
+/// The opcode of every packet. A reply carries the opcode of its request; pushes from the server
+/// carry their own.
+/// </summary>
+public enum PacketOpcode
+{
+    CHANNEL_AND_VERSION_REQ = 1,
+    VERIFY_SESSION_REQ = 2,
+    LOGIN_CHALLENGE_REQ = 3,
+    LOGIN_PROOF_REQ = 4,
+    CONFORM_SERVER_REQ = 5,
+    USER_BINDING_REQ = 6,
+    USER_UNBINDING_REQ = 7,
+    ALL_GAME_BULLETIN_BOARD = 8,
+    OPEN_GAME_REQ = 9,
+    NETWORK_CHECK_CONNECT = 10,
+    C2GS_HEARTBEAT_REQ = 101,
+    C2GS_RECONNECT_REQ = 102,
+    C2GS_LOGIN_GAME_SERVER_REQ = 103,
+    Check_Player_Name_Res = 104,
+    C2GS_CREATE_ROLE_REQ = 105,
+    GS2C_MANAGER_KICK_OUT = 106,
+    GS2C_MULTIPLE_LOGIN = 107,
+    C2GS_OSS_GET_BUCKET_KEY_REQ = 201,
+    C2GS_OSS_GET_BUCKET_REQ = 202,
+    C2GS_OSS_PUT_BUCKET_REQ = 203,
+    C2GS_OSS_NOTIFY_End_REQ = 204,
+    C2GS_OSS_DEL_BUCKET_REQ = 205,
+    C2GS_UpdateGameData_REQ = 206,
+    C2GS_RECHARGE_ADD_REQ = 301,
+    C2GS_RECHARGE_UPDATE_STATE_REQ = 302,
+    PAY_ADD_ORDER_REQ = 303,
+    PAY_ORDER_CONFIRM_NOTIFY_REQ = 304,
+    PAY_ND_SEND_STATUS_RES = 305,
+    C2GS_Get_Player_Pay_Info_Req = 306,
+    C2GS_PAY_IS_BUY_REQ = 307,
+    C2GS_Md_Log_Req = 401,
+    C2GS_Redeem_CODE_Exchange_REQ = 402,
+    C2GS_Mail_List_Req = 501,
+    C2GS_Mail_Read_Req = 502,
+    C2GS_Mail_Send_Req = 503,
+    C2GS_Mail_Delete_Req = 504,
+    C2GS_Mail_Get_Item_Req = 505,
+    C2GS_Mail_Get_New_Num_Req = 506,
+    GS2C_Mail_Recv_Res = 507
+}
