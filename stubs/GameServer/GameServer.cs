@@ -1,0 +1,390 @@
+// Stand-in for the login and game servers, which are not part of this project: one listener on
+// 127.0.0.1, all state in memory. It decodes each request by opcode with the sg types and answers
+// with replies computed from the request and its state, using the game's framing and crypt
+// (NetLink). Login and game server share its one address, which the confirm reply gives.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using Assets.MonkeyScript;
+using Assets.Scripts.data;
+using ProtoBuf;
+using SharpCompress.Compressors.LZMA;
+using sg;
+
+public class GameServer : IDisposable
+{
+    public const int WrongVersion = 10010;
+    public const int NoSuchAccount = 10011;
+    public const int WrongProof = 10012;
+    public const int BadActivationCode = 10013;
+    public const int NameTakenOrEmpty = 10014;
+    public const int RecipientUnknown = 10004;
+    public const int CodeUsed = 30031;
+    public const int CodeUnknown = 30032;
+    public const int NoSuchOrder = 10015;
+    public const int NoSuchSave = 10016;
+
+    class Account
+    {
+        public long id;
+        public string boundName;
+        public string passwordHash;
+        public bool activated;
+        public string sessionKey;
+        public Send_Player_Role role;
+        public NetLink link;
+        public List<Mail_Proto> mails = new List<Mail_Proto>();
+        public Dictionary<int, GS2C_OSS_Get_Bucket_Res.UserBucket> saves = new Dictionary<int, GS2C_OSS_Get_Bucket_Res.UserBucket>();
+        public Dictionary<int, GS2C_OSS_Get_Bucket_Res.UserBucket> pendingSaves = new Dictionary<int, GS2C_OSS_Get_Bucket_Res.UserBucket>();
+        public Dictionary<int, int> buyTimes = new Dictionary<int, int>();
+        public int totalBuyTimes;
+        public HashSet<string> usedCodes = new HashSet<string>();
+    }
+
+    class Order
+    {
+        public Account account;
+        public ShopListInfo good;
+        public bool delivered;
+    }
+
+    class Connection
+    {
+        public NetLink link;
+        public Account account;
+        public byte[] challenge;
+    }
+
+    public string Version = GameDefines.VERSION;
+    public bool NeedActivationCode;
+    public List<string> ActivationCodes = new List<string>();
+    public List<LS2C_Login_Game_Notify_Res.Bulletin> Bulletins = new List<LS2C_Login_Game_Notify_Res.Bulletin>();
+    public Dictionary<string, List<GS2C_Redeem_Code_Exchange_Res.Exchange_Goods>> RedeemCodes = new Dictionary<string, List<GS2C_Redeem_Code_Exchange_Res.Exchange_Goods>>();
+    public string StorageFolder;
+    public List<PacketOpcode> Received = new List<PacketOpcode>();
+    public List<C2GS_Md_Log_Req> MdLogs = new List<C2GS_Md_Log_Req>();
+    public int Port;
+
+    TcpListener listener;
+    List<Account> accounts = new List<Account>();
+    Dictionary<string, Account> guestAccounts = new Dictionary<string, Account>();
+    Dictionary<string, Account> boundAccounts = new Dictionary<string, Account>();
+    List<Connection> connections = new List<Connection>();
+    Dictionary<string, Order> orders = new Dictionary<string, Order>();
+    Dictionary<int, ShopListInfo> shop;
+    int nextId;
+
+    /// <summary>Listens on 127.0.0.1; port 0 picks a free one, told by Port.</summary>
+    public GameServer(int port, string storageFolder)
+    {
+        StorageFolder = storageFolder;
+        MonkeyPlayerData table = new MonkeyPlayerData();
+        table.LoadLocalPayData();
+        shop = table.MShopListManager.shopListDictionary;
+        listener = new TcpListener(IPAddress.Loopback, port);
+        listener.Start();
+        Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.BeginAcceptTcpClient(Accept, null);
+    }
+
+    /// <summary>Puts a mail into the role's box; returns its id.</summary>
+    public long AddMail(long roleId, Mail_Proto mail)
+    {
+        lock (this)
+        {
+            mail.mailId = ++nextId;
+            accounts[(int)roleId - 1].mails.Add(mail);
+            return mail.mailId;
+        }
+    }
+
+    public void DropConnections()
+    {
+        lock (this)
+        {
+            foreach (Connection conn in connections)
+            {
+                conn.link.Close();
+            }
+            connections.Clear();
+        }
+    }
+
+    public void KickOut(long roleId, int errorCode)
+    {
+        lock (this)
+        {
+            GS2C_Manager_Kick_Out_Res res = new GS2C_Manager_Kick_Out_Res();
+            res.errorCode = errorCode;
+            Reply(accounts[(int)roleId - 1].link, PacketOpcode.GS2C_MANAGER_KICK_OUT, res);
+        }
+    }
+
+    public void Dispose()
+    {
+        listener.Stop();
+        DropConnections();
+    }
+
+    void Accept(IAsyncResult result)
+    {
+        TcpClient client;
+        try
+        {
+            client = listener.EndAcceptTcpClient(result);
+        }
+        catch (Exception)
+        {
+            // Stopped.
+            return;
+        }
+        listener.BeginAcceptTcpClient(Accept, null);
+        Connection conn = new Connection();
+        lock (this)
+        {
+            connections.Add(conn);
+            conn.link = new NetLink(client, (link, opcode, body) => Handle(conn, opcode, link.Crypt(body)));
+        }
+    }
+
+    static T Read<T>(byte[] body)
+    {
+        return Serializer.Deserialize<T>(new MemoryStream(body));
+    }
+
+    static void Reply(NetLink link, PacketOpcode opcode, object res)
+    {
+        MemoryStream ms = new MemoryStream();
+        Serializer.NonGeneric.Serialize(ms, res);
+        link.Send(opcode, ms.ToArray());
+    }
+
+    Account NewAccount()
+    {
+        Account account = new Account();
+        accounts.Add(account);
+        account.id = accounts.Count;
+        return account;
+    }
+
+    void Handle(Connection conn, PacketOpcode opcode, byte[] body)
+    {
+        lock (this)
+        {
+            Received.Add(opcode);
+            object res = Answer(conn, opcode, body);
+            if (res != null)
+            {
+                Reply(conn.link, opcode, res);
+            }
+            // Pushed after the reply: the bulletin once the login is verified, and crypt once the
+            // game server is entered.
+            if (res is LS2C_Verify_Session_Res verify && verify.errorCode != 1002 || res is LS2C_Login_Proof_Res proof && proof.errorCode == 10000)
+            {
+                LS2C_Login_Game_Notify_Res notify = new LS2C_Login_Game_Notify_Res();
+                notify.errorCode = 10000;
+                notify.bulletins = Bulletins;
+                Reply(conn.link, PacketOpcode.ALL_GAME_BULLETIN_BOARD, notify);
+            }
+            if (res is GS2C_Enter_Game_Res enter && enter.errorCode == 10000 || res is GS2C_Reconnection_Res reconnect && reconnect.errorCode == 10000)
+            {
+                conn.link.CryptKey = Encoding.UTF8.GetBytes(conn.account.sessionKey);
+            }
+        }
+    }
+
+    object Answer(Connection conn, PacketOpcode opcode, byte[] body)
+    {
+        switch (opcode)
+        {
+            case PacketOpcode.CHANNEL_AND_VERSION_REQ:
+            {
+                LS2C_Channel_And_Version_Res res = new LS2C_Channel_And_Version_Res();
+                res.errorCode = Read<C2LS_Channel_And_Version_Req>(body).versionNum == Version ? 10000 : WrongVersion;
+                return res;
+            }
+            case PacketOpcode.VERIFY_SESSION_REQ:
+            {
+                C2LS_Verify_Session_Req req = Read<C2LS_Verify_Session_Req>(body);
+                LS2C_Verify_Session_Res res = new LS2C_Verify_Session_Res();
+                if (string.IsNullOrEmpty(req.sessionId))
+                {
+                    res.errorCode = 1002;
+                    return res;
+                }
+                conn.account = GuestAccount(req.sessionId);
+                res.cuid = req.sessionId;
+                res.accountId = conn.account.id;
+                res.errorCode = NeedActivationCode && !conn.account.activated ? 10053 : 10000;
+                return res;
+            }
+            case PacketOpcode.USER_BINDING_REQ:
+            {
+                C2LS_Account_Bind_Req req = Read<C2LS_Account_Bind_Req>(body);
+                LS2C_Account_Bind_Res res = new LS2C_Account_Bind_Res();
+                Account account = GuestAccount(req.deviceUniqueID);
+                Account bound;
+                if (boundAccounts.TryGetValue(req.accountName, out bound) && bound != account)
+                {
+                    res.errorCode = NameTakenOrEmpty;
+                    return res;
+                }
+                account.boundName = req.accountName;
+                account.passwordHash = req.password;
+                boundAccounts[req.accountName] = account;
+                res.errorCode = 10000;
+                return res;
+            }
+            case PacketOpcode.USER_UNBINDING_REQ:
+            {
+                LS2C_Account_Unbind_Res res = new LS2C_Account_Unbind_Res();
+                res.errorCode = boundAccounts.Remove(Read<C2LS_Account_Unbind_Req>(body).accountName) ? 10000 : NoSuchAccount;
+                return res;
+            }
+            case PacketOpcode.LOGIN_CHALLENGE_REQ:
+            {
+                LS2C_Login_Challenge_Res res = new LS2C_Login_Challenge_Res();
+                if (!boundAccounts.TryGetValue(Read<C2LS_Login_Challenge_Req>(body).accountName, out conn.account))
+                {
+                    res.errorCode = NoSuchAccount;
+                    return res;
+                }
+                conn.challenge = RandomNumberGenerator.GetBytes(16);
+                res.challenge = conn.challenge;
+                res.errorCode = 10000;
+                return res;
+            }
+            case PacketOpcode.LOGIN_PROOF_REQ:
+            {
+                C2LS_Login_Proof_Req req = Read<C2LS_Login_Proof_Req>(body);
+                LS2C_Login_Proof_Res res = new LS2C_Login_Proof_Res();
+                res.errorCode = WrongProof;
+                if (conn.challenge != null && GSNetManager.LoginProof(req.a, conn.challenge, conn.account.passwordHash).SequenceEqual(req.m1))
+                {
+                    res.errorCode = 10000;
+                    res.accountId = conn.account.id;
+                }
+                return res;
+            }
+            case PacketOpcode.CONFORM_SERVER_REQ:
+            {
+                C2LS_Confirm_Server_Req req = Read<C2LS_Confirm_Server_Req>(body);
+                LS2C_Confirm_Server_Res res = new LS2C_Confirm_Server_Res();
+                if (req.accountID < 1 || req.accountID > accounts.Count)
+                {
+                    res.errorCode = NoSuchAccount;
+                    return res;
+                }
+                Account account = accounts[(int)req.accountID - 1];
+                if (NeedActivationCode && !account.activated)
+                {
+                    if (!ActivationCodes.Contains(req.activationCode))
+                    {
+                        res.errorCode = BadActivationCode;
+                        return res;
+                    }
+                    account.activated = true;
+                }
+                account.sessionKey = Guid.NewGuid().ToString("N");
+                res.errorCode = 10000;
+                res.roleId = account.id;
+                res.sessionKey = account.sessionKey;
+                res.gameServerIp = IPAddress.Loopback.ToString();
+                res.gameServerPort = Port;
+                return res;
+            }
+            case PacketOpcode.C2GS_LOGIN_GAME_SERVER_REQ:
+            {
+                C2GS_Enter_Game_Req req = Read<C2GS_Enter_Game_Req>(body);
+                GS2C_Enter_Game_Res res = new GS2C_Enter_Game_Res();
+                if (req.roleId < 1 || req.roleId > accounts.Count)
+                {
+                    res.errorCode = NoSuchAccount;
+                    return res;
+                }
+                conn.account = accounts[(int)req.roleId - 1];
+                if (conn.account.link != null && !conn.account.link.Closed)
+                {
+                    GS2C_Multiple_Login_Res multiple = new GS2C_Multiple_Login_Res();
+                    multiple.errorCode = 10000;
+                    Reply(conn.account.link, PacketOpcode.GS2C_MULTIPLE_LOGIN, multiple);
+                }
+                conn.account.link = conn.link;
+                res.errorCode = 10000;
+                res.isFirst = conn.account.role == null;
+                res.playerRole = conn.account.role;
+                return res;
+            }
+            case PacketOpcode.C2GS_CREATE_ROLE_REQ:
+            {
+                string name = Read<C2GS_Create_Player_Req>(body).roleName;
+                GS2C_Create_Player_Res res = new GS2C_Create_Player_Res();
+                if (string.IsNullOrEmpty(name) || RoleByName(name) != null)
+                {
+                    res.errorCode = NameTakenOrEmpty;
+                    return res;
+                }
+                conn.account.role = new Send_Player_Role();
+                conn.account.role.roleId = conn.account.id;
+                conn.account.role.roleName = name;
+                conn.account.role.level = 1;
+                res.errorCode = 10000;
+                res.playerRole = conn.account.role;
+                return res;
+            }
+            case PacketOpcode.Check_Player_Name_Res:
+            {
+                GS2C_Check_Player_Name_Res res = new GS2C_Check_Player_Name_Res();
+                res.errorCode = RoleByName(Read<C2GS_Check_Player_Name_Req>(body).roleName) == null ? 10000 : NameTakenOrEmpty;
+                return res;
+            }
+            case PacketOpcode.C2GS_RECONNECT_REQ:
+            {
+                long roleId = Read<C2GS_Reconnection_Req>(body).roleId;
+                GS2C_Reconnection_Res res = new GS2C_Reconnection_Res();
+                res.errorCode = 10002;
+                if (roleId >= 1 && roleId <= accounts.Count && accounts[(int)roleId - 1].sessionKey != null)
+                {
+                    conn.account = accounts[(int)roleId - 1];
+                    conn.account.link = conn.link;
+                    res.errorCode = 10000;
+                }
+                return res;
+            }
+            case PacketOpcode.C2GS_HEARTBEAT_REQ:
+            {
+                GS2C_Heartbeat_Res res = new GS2C_Heartbeat_Res();
+                res.errorCode = 10000;
+                return res;
+            }
+        }
+        return AnswerGame(conn.account, opcode, body);
+    }
+
+    Account GuestAccount(string session)
+    {
+        Account account;
+        if (!guestAccounts.TryGetValue(session, out account))
+        {
+            account = NewAccount();
+            guestAccounts[session] = account;
+        }
+        return account;
+    }
+
+    Account RoleByName(string name)
+    {
+        return accounts.FirstOrDefault(account => account.role != null && account.role.roleName == name);
+    }
+
+    /// <summary>The requests of a role in the game: saves, game data, mail, redeem codes, pay.</summary>
+    object AnswerGame(Account account, PacketOpcode opcode, byte[] body)
+    {
+        return null;
+    }
+}
