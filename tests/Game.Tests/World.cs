@@ -39,7 +39,13 @@ public class World : IDisposable
     }
 
     static Type[] staticState = { typeof(GameDefines), typeof(ThirdPartyPlatform), typeof(MonkeyGameLog), typeof(MailManager), typeof(OssManager), typeof(CYReceiver), typeof(MonkeyMC), typeof(BillingSdk), typeof(TalkingDataGA), typeof(Singleton<Globals>), typeof(Singleton<NetReceiver>), typeof(Singleton<PacketManager>), typeof(Singleton<GameStatusManager>) };
-    static Dictionary<FieldInfo, object> initialState = staticState.SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)).Where(field => !field.IsLiteral && !field.IsInitOnly).ToDictionary(field => field, field => field.GetValue(null));
+    static Dictionary<FieldInfo, object> initialState;
+
+    static World()
+    {
+        // Taken before any run changes the game's state.
+        initialState = staticState.SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)).Where(field => !field.IsLiteral && !field.IsInitOnly).ToDictionary(field => field, field => field.GetValue(null));
+    }
 
     /// <summary>The game starts again: its state is made anew, the server keeps its own.</summary>
     public void NewRun()
@@ -63,6 +69,12 @@ public class World : IDisposable
             Thread.Sleep(5);
         }
         return until();
+    }
+
+    /// <summary>Lets the replies to what was sent arrive and be handled.</summary>
+    public static void Settle()
+    {
+        Pump(() => false, 300);
     }
 
     /// <summary>Starts the game as the device and waits for the login to finish.</summary>
