@@ -12,6 +12,7 @@ using System.Security.Cryptography;
 using System.Text;
 using Assets.MonkeyScript;
 using Assets.Scripts.data;
+using PG;
 using ProtoBuf;
 using SharpCompress.Compressors.LZMA;
 using sg;
@@ -385,6 +386,94 @@ public class GameServer : IDisposable
     /// <summary>The requests of a role in the game: saves, game data, mail, redeem codes, pay.</summary>
     object AnswerGame(Account account, PacketOpcode opcode, byte[] body)
     {
+        switch (opcode)
+        {
+            case PacketOpcode.C2GS_OSS_GET_BUCKET_KEY_REQ:
+            {
+                int keyType = Read<C2GS_OSS_Get_Bucket_Key_Req>(body).keyType;
+                GS2C_OSS_Get_Bucket_Key_Res res = new GS2C_OSS_Get_Bucket_Key_Res();
+                for (int type = 1; type <= 2; type++)
+                {
+                    if (keyType == -1 || keyType == type)
+                    {
+                        GS2C_OSS_Get_Bucket_Key_Res.UserBucketKey key = new GS2C_OSS_Get_Bucket_Key_Res.UserBucketKey();
+                        key.keyType = type;
+                        key.accessKeyId = "role-" + account.id + "-" + type;
+                        key.accessKeySecret = Guid.NewGuid().ToString("N");
+                        key.securityToken = Guid.NewGuid().ToString("N");
+                        key.endpoint = StorageFolder;
+                        res.userBucketKeys.Add(key);
+                    }
+                }
+                res.errorCode = 10000;
+                return res;
+            }
+            case PacketOpcode.C2GS_OSS_GET_BUCKET_REQ:
+            {
+                GS2C_OSS_Get_Bucket_Res res = new GS2C_OSS_Get_Bucket_Res();
+                res.errorCode = 10000;
+                res.userBuckets.AddRange(account.saves.Values);
+                return res;
+            }
+            case PacketOpcode.C2GS_OSS_PUT_BUCKET_REQ:
+            {
+                C2GS_OSS_Put_Bucket_Req req = Read<C2GS_OSS_Put_Bucket_Req>(body);
+                GS2C_OSS_Get_Bucket_Res.UserBucket save = new GS2C_OSS_Get_Bucket_Res.UserBucket();
+                save.operateId = ++nextId;
+                save.type = req.type;
+                save.objKey = req.objKey;
+                save.bucket = "role-" + account.id;
+                save.gold = req.gold;
+                save.fname = req.fname;
+                save.saveTime = req.saveTime;
+                account.pendingSaves[save.operateId] = save;
+                GS2C_OSS_Put_Bucket_Res res = new GS2C_OSS_Put_Bucket_Res();
+                res.errorCode = 10000;
+                res.operateId = save.operateId;
+                res.fname = save.fname;
+                res.objKey = save.objKey;
+                res.bucket = save.bucket;
+                return res;
+            }
+            case PacketOpcode.C2GS_OSS_NOTIFY_End_REQ:
+            {
+                // The save is complete when the upload went well and the stored object has the md5
+                // the client gives; else it is dropped.
+                C2GS_OSS_Notify_End_Req req = Read<C2GS_OSS_Notify_End_Req>(body);
+                GS2C_OSS_Notify_End_Res res = new GS2C_OSS_Notify_End_Res();
+                res.errorCode = NoSuchSave;
+                GS2C_OSS_Get_Bucket_Res.UserBucket save;
+                if (account.pendingSaves.Remove(req.operateId, out save) && req.result == 1)
+                {
+                    string path = Path.Combine(StorageFolder, save.bucket, save.objKey);
+                    if (File.Exists(path) && DataHelper.GetMD5HashFromByteArry(File.ReadAllBytes(path)) == req.md5)
+                    {
+                        save.md5 = req.md5;
+                        account.saves[save.operateId] = save;
+                        res.errorCode = 10000;
+                    }
+                }
+                return res;
+            }
+            case PacketOpcode.C2GS_OSS_DEL_BUCKET_REQ:
+            {
+                GS2C_OSS_Del_Bucket_Res res = new GS2C_OSS_Del_Bucket_Res();
+                res.operateId = Read<C2GS_OSS_Del_Bucket_Req>(body).operateId;
+                res.errorCode = account.saves.Remove(res.operateId) ? 10000 : NoSuchSave;
+                return res;
+            }
+            case PacketOpcode.C2GS_UpdateGameData_REQ:
+            {
+                // patchLzmaData is LZMA-alone: 5 property bytes, the 8-byte unpacked length, the data.
+                C2GS_UpdateGameData_Req req = Read<C2GS_UpdateGameData_Req>(body);
+                byte[] packed = req.patchLzmaData;
+                MemoryStream unpacked = new MemoryStream();
+                LzmaStream.Create(packed[..5], new MemoryStream(packed, 13, packed.Length - 13), packed.Length - 13, BitConverter.ToInt64(packed, 5), false).CopyTo(unpacked);
+                GS2C_Redeem_Code_Exchange_Res res = new GS2C_Redeem_Code_Exchange_Res();
+                res.errorCode = unpacked.Length == req.patchData.Sum(node => node.len) + req.extData.Sum(node => node.len) ? 10000 : (int)ErrorModules.PARAM_ERROR;
+                return res;
+            }
+        }
         return null;
     }
 }
