@@ -473,7 +473,173 @@ public class GameServer : IDisposable
                 res.errorCode = unpacked.Length == req.patchData.Sum(node => node.len) + req.extData.Sum(node => node.len) ? 10000 : (int)ErrorModules.PARAM_ERROR;
                 return res;
             }
+            case PacketOpcode.C2GS_Mail_List_Req:
+            {
+                C2GS_Mail_List_Req req = Read<C2GS_Mail_List_Req>(body);
+                GS2C_Mail_List_Res res = new GS2C_Mail_List_Res();
+                res.errorCode = 10000;
+                res.totalMailNum = account.mails.Count;
+                res.mail.AddRange(account.mails.Skip(req.from).Take(req.to - req.from));
+                return res;
+            }
+            case PacketOpcode.C2GS_Mail_Read_Req:
+            {
+                Mail_Proto mail = MailById(account, Read<C2GS_Mail_Read_Req>(body).mailId);
+                GS2C_Mail_Read_Res res = new GS2C_Mail_Read_Res();
+                res.errorCode = (int)ErrorModules.PARAM_ERROR;
+                if (mail != null)
+                {
+                    mail.isRead = true;
+                    res.errorCode = 10000;
+                }
+                return res;
+            }
+            case PacketOpcode.C2GS_Mail_Send_Req:
+            {
+                C2GS_Mail_Send_Req req = Read<C2GS_Mail_Send_Req>(body);
+                GS2C_Mail_Send_Res res = new GS2C_Mail_Send_Res();
+                Account to = RoleByName(req.recvRoleName);
+                if (to == null)
+                {
+                    res.errorCode = RecipientUnknown;
+                    return res;
+                }
+                Mail_Proto mail = new Mail_Proto();
+                mail.mailType = req.mailType;
+                mail.title = account.role.roleName;
+                mail.context = req.context;
+                mail.sendtime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                AddMail(to.id, mail);
+                if (to.link != null && !to.link.Closed)
+                {
+                    GS2C_Mail_Recv_Res push = new GS2C_Mail_Recv_Res();
+                    push.errorCode = 10000;
+                    push.mail = mail;
+                    Reply(to.link, PacketOpcode.GS2C_Mail_Recv_Res, push);
+                }
+                res.errorCode = 10000;
+                return res;
+            }
+            case PacketOpcode.C2GS_Mail_Delete_Req:
+            {
+                GS2C_Mail_Delete_Res res = new GS2C_Mail_Delete_Res();
+                res.mailId = Read<C2GS_Mail_Delete_Req>(body).mailId;
+                res.errorCode = account.mails.RemoveAll(mail => mail.mailId == res.mailId) > 0 ? 10000 : (int)ErrorModules.PARAM_ERROR;
+                return res;
+            }
+            case PacketOpcode.C2GS_Mail_Get_Item_Req:
+            {
+                // A mail's items are given once.
+                Mail_Proto mail = MailById(account, Read<C2GS_Mail_Get_Item_Req>(body).mailId);
+                GS2C_Mail_Get_Item_Res res = new GS2C_Mail_Get_Item_Res();
+                res.errorCode = (int)ErrorModules.ITEM_NOT_ENOUGH;
+                if (mail != null && mail.isHaveItem)
+                {
+                    mail.isHaveItem = false;
+                    res.errorCode = 10000;
+                    res.mailId = mail.mailId;
+                    res.items = mail.items;
+                }
+                return res;
+            }
+            case PacketOpcode.C2GS_Mail_Get_New_Num_Req:
+            {
+                GS2C_Mail_Get_New_Num_Res res = new GS2C_Mail_Get_New_Num_Res();
+                res.errorCode = 10000;
+                res.newMailNum = account.mails.Count(mail => !mail.isRead);
+                return res;
+            }
+            case PacketOpcode.C2GS_Redeem_CODE_Exchange_REQ:
+            {
+                // A code gives its goods once to each role.
+                string code = Read<C2GS_Redeem_Code_Exchange_Req>(body).redeemCode;
+                GS2C_Redeem_Code_Exchange_Res res = new GS2C_Redeem_Code_Exchange_Res();
+                List<GS2C_Redeem_Code_Exchange_Res.Exchange_Goods> goods;
+                if (!RedeemCodes.TryGetValue(code, out goods))
+                {
+                    res.errorCode = CodeUnknown;
+                }
+                else if (!account.usedCodes.Add(code))
+                {
+                    res.errorCode = CodeUsed;
+                }
+                else
+                {
+                    res.errorCode = 10000;
+                    res.exchangeGoods = goods;
+                }
+                return res;
+            }
+            case PacketOpcode.PAY_ADD_ORDER_REQ:
+            {
+                C2GS_Pay_Add_Order_Req req = Read<C2GS_Pay_Add_Order_Req>(body);
+                GS2C_Pay_Add_Order_Res res = new GS2C_Pay_Add_Order_Res();
+                res.errorCode = (int)ErrorModules.PARAM_ERROR;
+                Order order = new Order();
+                order.account = account;
+                order.good = shop.Values.FirstOrDefault(info => info.goodId == req.goodId);
+                if (order.good != null)
+                {
+                    res.errorCode = 10000;
+                    res.orderId = "order-" + ++nextId;
+                    res.goodsId = order.good.goodId;
+                    res.extra = req.extra;
+                    orders[res.orderId] = order;
+                }
+                return res;
+            }
+            case PacketOpcode.PAY_ORDER_CONFIRM_NOTIFY_REQ:
+            {
+                // A known order is delivered once; the result is pushed as the pay status.
+                GS2C_Pay_Send_Status_Notify_Res res = new GS2C_Pay_Send_Status_Notify_Res();
+                res.orderId = Read<C2GS_Pay_Order_Confirm_Notify_Req>(body).orderId;
+                res.errorCode = NoSuchOrder;
+                Order order;
+                if (orders.TryGetValue(res.orderId, out order) && !order.delivered)
+                {
+                    order.delivered = true;
+                    res.goodRegId = order.good.goodRegId;
+                    res.rechargeTimes = order.account.buyTimes[res.goodRegId] = order.account.buyTimes.GetValueOrDefault(res.goodRegId) + 1;
+                    res.rechargeTotalTimes = ++order.account.totalBuyTimes;
+                    res.payStatus = 2;
+                    res.errorCode = 10000;
+                }
+                Reply(account.link, PacketOpcode.PAY_ND_SEND_STATUS_RES, res);
+                return null;
+            }
+            case PacketOpcode.C2GS_Get_Player_Pay_Info_Req:
+            {
+                GS2C_Get_Player_Pay_Info_Res res = new GS2C_Get_Player_Pay_Info_Res();
+                res.errorcode = 10000;
+                res.totalBuyTimes = account.totalBuyTimes;
+                foreach (KeyValuePair<int, int> buy in account.buyTimes)
+                {
+                    GS2C_Get_Player_Pay_Info_Res.PayGood good = new GS2C_Get_Player_Pay_Info_Res.PayGood();
+                    good.goodRegId = buy.Key;
+                    good.buyTimes = buy.Value;
+                    res.payGoods.Add(good);
+                }
+                return res;
+            }
+            case PacketOpcode.C2GS_PAY_IS_BUY_REQ:
+            {
+                // publishChannel is the channel, "#@#", then the good asked about.
+                string publishChannel = Read<C2GS_Pay_Is_Buy_Req>(body).publishChannel;
+                string goodId = publishChannel.Substring(publishChannel.IndexOf("#@#") + 3);
+                GS2C_Pay_Is_Buy_Res res = new GS2C_Pay_Is_Buy_Res();
+                res.errorCode = 10000;
+                res.isBuy = shop.Values.Any(info => info.goodId == goodId && account.buyTimes.ContainsKey(info.goodRegId));
+                return res;
+            }
+            case PacketOpcode.C2GS_Md_Log_Req:
+                MdLogs.Add(Read<C2GS_Md_Log_Req>(body));
+                return null;
         }
         return null;
+    }
+
+    static Mail_Proto MailById(Account account, long mailId)
+    {
+        return account.mails.FirstOrDefault(mail => mail.mailId == mailId);
     }
 }
