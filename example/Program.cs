@@ -31,6 +31,7 @@ public static class Program
             Console.WriteLine("game state: " + Singleton<GameStatusManager>.Instance.M_GameState);
             Console.WriteLine("player id: " + globals.MGameDataManager.MActorData.PlayerID);
             Console.WriteLine("player name: " + globals.MGameDataManager.MActorData.BasicData.Name);
+            globals.MGSNetManager.Disconnect();
             return GameDefines.loginFinish ? 0 : 1;
         }
     }

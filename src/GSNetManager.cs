@@ -47,10 +47,7 @@ public class GSNetManager : MonoBehaviour
         Frame frame;
         while (frames.TryDequeue(out frame))
         {
-            if (frame.link == link)
-            {
-                Singleton<PacketManager>.Instance.Dispatch(frame.opcode, link.Crypt(frame.body));
-            }
+            Singleton<PacketManager>.Instance.Dispatch(frame.opcode, frame.link.Crypt(frame.body));
         }
         DateTime now = DateTime.UtcNow;
         if (!inGameServer || (now - lastBeatTime).TotalSeconds < GameDefines.HeartBeatInterval)

@@ -33,7 +33,6 @@ public class GameServer : IDisposable
     class Account
     {
         public long id;
-        public string boundName;
         public string passwordHash;
         public bool activated;
         public string sessionKey;
@@ -99,7 +98,7 @@ public class GameServer : IDisposable
         lock (this)
         {
             mail.mailId = ++nextId;
-            accounts[(int)roleId - 1].mails.Add(mail);
+            AccountById(roleId).mails.Add(mail);
             return mail.mailId;
         }
     }
@@ -122,7 +121,7 @@ public class GameServer : IDisposable
         {
             GS2C_Manager_Kick_Out_Res res = new GS2C_Manager_Kick_Out_Res();
             res.errorCode = errorCode;
-            Reply(accounts[(int)roleId - 1].link, PacketOpcode.GS2C_MANAGER_KICK_OUT, res);
+            Reply(AccountById(roleId).link, PacketOpcode.GS2C_MANAGER_KICK_OUT, res);
         }
     }
 
@@ -235,7 +234,6 @@ public class GameServer : IDisposable
                     res.errorCode = NameTakenOrEmpty;
                     return res;
                 }
-                account.boundName = req.accountName;
                 account.passwordHash = req.password;
                 boundAccounts[req.accountName] = account;
                 res.errorCode = 10000;
@@ -276,12 +274,12 @@ public class GameServer : IDisposable
             {
                 C2LS_Confirm_Server_Req req = Read<C2LS_Confirm_Server_Req>(body);
                 LS2C_Confirm_Server_Res res = new LS2C_Confirm_Server_Res();
-                if (req.accountID < 1 || req.accountID > accounts.Count)
+                Account account = AccountById(req.accountID);
+                if (account == null)
                 {
                     res.errorCode = NoSuchAccount;
                     return res;
                 }
-                Account account = accounts[(int)req.accountID - 1];
                 if (NeedActivationCode && !account.activated)
                 {
                     if (!ActivationCodes.Contains(req.activationCode))
@@ -303,12 +301,12 @@ public class GameServer : IDisposable
             {
                 C2GS_Enter_Game_Req req = Read<C2GS_Enter_Game_Req>(body);
                 GS2C_Enter_Game_Res res = new GS2C_Enter_Game_Res();
-                if (req.roleId < 1 || req.roleId > accounts.Count)
+                conn.account = AccountById(req.roleId);
+                if (conn.account == null)
                 {
                     res.errorCode = NoSuchAccount;
                     return res;
                 }
-                conn.account = accounts[(int)req.roleId - 1];
                 if (conn.account.link != null && !conn.account.link.Closed)
                 {
                     GS2C_Multiple_Login_Res multiple = new GS2C_Multiple_Login_Res();
@@ -346,12 +344,12 @@ public class GameServer : IDisposable
             }
             case PacketOpcode.C2GS_RECONNECT_REQ:
             {
-                long roleId = Read<C2GS_Reconnection_Req>(body).roleId;
+                Account account = AccountById(Read<C2GS_Reconnection_Req>(body).roleId);
                 GS2C_Reconnection_Res res = new GS2C_Reconnection_Res();
                 res.errorCode = 10002;
-                if (roleId >= 1 && roleId <= accounts.Count && accounts[(int)roleId - 1].sessionKey != null)
+                if (account != null && account.sessionKey != null)
                 {
-                    conn.account = accounts[(int)roleId - 1];
+                    conn.account = account;
                     conn.account.link = conn.link;
                     res.errorCode = 10000;
                 }
@@ -365,6 +363,11 @@ public class GameServer : IDisposable
             }
         }
         return AnswerGame(conn.account, opcode, body);
+    }
+
+    Account AccountById(long id)
+    {
+        return id >= 1 && id <= accounts.Count ? accounts[(int)id - 1] : null;
     }
 
     Account GuestAccount(string session)
