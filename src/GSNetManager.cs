@@ -69,7 +69,7 @@ public class GSNetManager : MonoBehaviour
     {
         if (link == null || link.Closed || (reconnecting && pak.m_packetType != PacketOpcode.C2GS_RECONNECT_REQ))
         {
-            Singleton<PacketManager>.Instance.CacheRequest(pak);
+            Singleton<PacketManager>.Instance.CacheRequestQueue.Enqueue(pak);
             return;
         }
         MemoryStream ms = new MemoryStream();

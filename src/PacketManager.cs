@@ -41,11 +41,6 @@ public class PacketManager : Singleton<PacketManager>
         method.Invoke(Singleton<NetReceiver>.Instance, new object[] { pak });
     }
 
-    public void CacheRequest(Packet pak)
-    {
-        CacheRequestQueue.Enqueue(pak);
-    }
-
     public void SendCacheRequestQueue()
     {
         Packet[] cached = CacheRequestQueue.ToArray();

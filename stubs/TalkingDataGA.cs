@@ -23,12 +23,11 @@ public static class TalkingDataGA
         OssEndpoint = endpoint;
     }
 
-    public static bool OssPut(string accessKeyId, string accessKeySecret, string securityToken, string bucket, string key, byte[] data)
+    public static void OssPut(string accessKeyId, string accessKeySecret, string securityToken, string bucket, string key, byte[] data)
     {
         string path = Path.Combine(OssEndpoint, bucket, key);
         Directory.CreateDirectory(Path.GetDirectoryName(path));
         File.WriteAllBytes(path, data);
-        return true;
     }
 
     public static byte[] OssGet(string accessKeyId, string accessKeySecret, string securityToken, string bucket, string key)
