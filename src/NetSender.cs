@@ -58,7 +58,7 @@ public class NetSender
         Packet pak = new Packet();
         C2GS_Heartbeat_Req req = new C2GS_Heartbeat_Req();
         req.roleId = 6;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_HEARTBEAT_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -77,7 +77,7 @@ public class NetSender
         req.system = ThirdPartyPlatform.System;
         req.gameId  = GameDefines.GAME_ID;
 
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.CHANNEL_AND_VERSION_REQ;
         UnityEngine.Debug.LogWarning("send check channelandversion ");
         Debug.LogWarning("版本验证");
@@ -117,7 +117,7 @@ public class NetSender
         Debug.LogWarning("req.verifyId" + req.verifyId);
 
         req.bindFlag = _flag;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.VERIFY_SESSION_REQ;
         UnityEngine.Debug.LogWarning("开始发送验证包");
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
@@ -134,7 +134,7 @@ public class NetSender
         req.deviceUniqueID = deviceUniqueId;
         req.cooperateID = cooperateId;
         req.pmtChannelId = ThirdPartyPlatform.ChannelID_Long;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.LOGIN_CHALLENGE_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -152,7 +152,7 @@ public class NetSender
         req.serverId = int.Parse (GameDefines.Setting_GameServerID);
         req.gameId = gameID;
         
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.LOGIN_PROOF_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -168,7 +168,7 @@ public class NetSender
         req.gameId = GameDefines.GAME_ID;
         req.distributeChannelID = ThirdPartyPlatform.ChannelId;
         req.activationCode = actCode;//渠道激活码
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.CONFORM_SERVER_REQ;
         Debug.Log("[NetSenders]: call  ReceiveLoginConfirmGameServer" );
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
@@ -194,7 +194,7 @@ public class NetSender
         req.password = md5Password;
         req.deviceUniqueID = uid;
         req.cooperateID = ChnId;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.USER_BINDING_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -220,7 +220,7 @@ public class NetSender
         req.accountName = account;
         req.deviceUniqueID = uid;
         req.cooperateID = ChnId;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.USER_UNBINDING_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -232,7 +232,7 @@ public class NetSender
 
         C2GS_Reconnection_Req req = new C2GS_Reconnection_Req();
         req.roleId = roleID;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_RECONNECT_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -245,7 +245,7 @@ public class NetSender
         C2GS_Check_Player_Name_Req req = new C2GS_Check_Player_Name_Req();
         req.roleName = name;
 
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.Check_Player_Name_Res;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -260,7 +260,7 @@ public class NetSender
         req.roleName = roleName;
         req.roleAvatar = avatarName;
            req.roleSex = gender;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_CREATE_ROLE_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }  
@@ -280,14 +280,14 @@ public class NetSender
         for (int iIndex = 0; iIndex < nodeVersion.Length; iIndex++)
         {
             C2GS_Enter_Game_Req.node node = new C2GS_Enter_Game_Req.node();
-            node.nodeId = (int)iIndex;
+            node.nodeId = iIndex;
             node.version = nodeVersion[iIndex];
             req.nodeList.Add(node);
         }
         req.deviceModel = 0;
 
         Debug.Log("[NetSender]: RequestEnterGameServer req.deviceModel is " + req.deviceModel);
-        pak.m_object = (object)req;
+        pak.m_object = req;
 
         pak.m_packetType = PacketOpcode.C2GS_LOGIN_GAME_SERVER_REQ;
 
@@ -305,7 +305,7 @@ public class NetSender
         C2GS_OSS_Get_Bucket_Key_Req req = new C2GS_OSS_Get_Bucket_Key_Req();
         req.keyType = keyType;
 
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_OSS_GET_BUCKET_KEY_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -317,7 +317,7 @@ public class NetSender
 
         C2GS_OSS_Get_Bucket_Req req = new C2GS_OSS_Get_Bucket_Req();
 
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_OSS_GET_BUCKET_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -334,7 +334,7 @@ public class NetSender
         req.saveTime = gameTime;
         req.type = _type;
         req.bufIndex = index;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_OSS_PUT_BUCKET_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -348,7 +348,7 @@ public class NetSender
         req.operateId = operateId;
         req.result = result;
         req.md5 = md5;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_OSS_NOTIFY_End_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -361,7 +361,7 @@ public class NetSender
         C2GS_OSS_Del_Bucket_Req req = new C2GS_OSS_Del_Bucket_Req();
         req.operateId = operateId;
 
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_OSS_DEL_BUCKET_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -382,7 +382,7 @@ public class NetSender
         req.publishChannel = loginChannel;
         req.extra = ThirdPartyPlatform.ChannelPayParam;
 
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.PAY_ADD_ORDER_REQ;
         Debug.LogWarning("pak****"+pak);
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
@@ -393,7 +393,7 @@ public class NetSender
         Packet pak = new Packet();
 
         C2GS_Get_Player_Pay_Info_Req req = new C2GS_Get_Player_Pay_Info_Req();
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_Get_Player_Pay_Info_Req;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -411,7 +411,7 @@ public class NetSender
         req.appReceipt = _appReceipt;
         req.payFlag = _AppleOrGoogle;
         req.orderId = orderID;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.PAY_ORDER_CONFIRM_NOTIFY_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -423,7 +423,7 @@ public class NetSender
         C2GS_Md_Log_Req req = new C2GS_Md_Log_Req();
         req.logType = type+string.Empty;
         req.logBody = logBodydata;
-		pak.m_object = (object)req;
+		pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_Md_Log_Req;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -434,7 +434,7 @@ public class NetSender
 
         C2GS_Redeem_Code_Exchange_Req req = new C2GS_Redeem_Code_Exchange_Req();
         req.redeemCode = Duihuanma;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_Redeem_CODE_Exchange_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
 
@@ -445,7 +445,7 @@ public class NetSender
         C2GS_Mail_List_Req req = new C2GS_Mail_List_Req();
         req.from = fromNum;
         req.to = toNum;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_Mail_List_Req;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -455,7 +455,7 @@ public class NetSender
         Packet pak = new Packet();
         C2GS_Mail_Read_Req req = new C2GS_Mail_Read_Req();
         req.mailId = nMailID;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_Mail_Read_Req;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -467,7 +467,7 @@ public class NetSender
         req.recvRoleName = sRecvRoleName;
         req.context = sContext;
         req.mailType = email_type;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_Mail_Send_Req;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -477,7 +477,7 @@ public class NetSender
         Packet pak = new Packet();
         C2GS_Mail_Delete_Req req = new C2GS_Mail_Delete_Req();
         req.mailId = nMailID;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_Mail_Delete_Req;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -495,7 +495,7 @@ public class NetSender
         {
             req.doType = 2;
         }
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_Mail_Get_Item_Req;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -504,7 +504,7 @@ public class NetSender
     {
         Packet pak = new Packet();
         C2GS_Mail_Get_New_Num_Req req = new C2GS_Mail_Get_New_Num_Req();
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_Mail_Get_New_Num_Req;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
@@ -570,7 +570,7 @@ public class NetSender
         byte[] lzmaData = null;
         lzmaData = CompressioManager.Instance.CompressionMemoryData(req.patchLzmaData);
         req.patchLzmaData = lzmaData;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_UpdateGameData_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
         MonkeyMC.B_GameUpdateWaiting = true;
@@ -581,7 +581,7 @@ public class NetSender
         Packet pak = new Packet();
         C2GS_Pay_Is_Buy_Req req = new C2GS_Pay_Is_Buy_Req();
         req.publishChannel = ThirdPartyPlatform.ChannelId + "#@#"+GameDefines.GoodsId;
-        pak.m_object = (object)req;
+        pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_PAY_IS_BUY_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
     }
