@@ -20,7 +20,6 @@ namespace Assets.MonkeyScript
         public string PresentServerID = string.Empty;
         public Queue<NoticeInfo> NoticeStr = new Queue<NoticeInfo>();
         public long PlayerID;
-        public int PortID;
         public PlayerBasicData BasicData = new PlayerBasicData();
         public ShopListManager MShopListManager = new ShopListManager();
         public int TotalBuyNum;

@@ -270,11 +270,9 @@ public class NetReceiver : Singleton<NetReceiver>
             Singleton<Globals>.Instance.MGameDataManager.MActorData.UpdateFromServerData(res.playerRole);
 
             Debug.Log("[NetReceiver]:  Request this player necessary data 0.1");
-            long playerID = Singleton<Globals>.Instance.MGameDataManager.MActorData.PlayerID;
             Debug.Log("[NetReceiver]:  Request this player necessary data 0.2");
             Debug.Log("[NetReceiver]:  Request this player necessary data 0.3");
             long pid = Singleton<Globals>.Instance.MGameDataManager.MActorData.PlayerID;
-            int pidd = Singleton<Globals>.Instance.MGameDataManager.MActorData.PortID;
 
             // The role created event uses the id, name and level just copied from the server role.
             TalkingDataGA.TalkingDataCreatRole(pid + "", Singleton<Globals>.Instance.MGameDataManager.MActorData.BasicData.Name, Singleton<Globals>.Instance.MGameDataManager.MActorData.BasicData.LevelRole + "");
@@ -455,8 +453,7 @@ public class NetReceiver : Singleton<NetReceiver>
                             // platforms download through the storage manager by operation id.
                             if (Application.platform == RuntimePlatform.WindowsEditor || GameDefines.USE_Http_Download_Store)
                             {
-                                string minsfilename = checkName;
-                                MonkeyData.DownloadPlayerNetData(minsfilename);
+                                MonkeyData.DownloadPlayerNetData(checkName);
                             }
                             else
                             {

@@ -567,9 +567,7 @@ public class NetSender
             req.removeData.Add(node);
         }
 
-        byte[] lzmaData = null;
-        lzmaData = CompressioManager.Instance.CompressionMemoryData(req.patchLzmaData);
-        req.patchLzmaData = lzmaData;
+        req.patchLzmaData = CompressioManager.Instance.CompressionMemoryData(req.patchLzmaData);
         pak.m_object = req;
         pak.m_packetType = PacketOpcode.C2GS_UpdateGameData_REQ;
         Singleton<Globals>.Instance.MGSNetManager.Send(pak);
