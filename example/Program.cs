@@ -1,4 +1,4 @@
-// The start: plays the engine's part. It starts the server stand-in on a free loopback port,
+// Plays the engine's part: it starts the server stand-in on a free loopback port,
 // points the login settings at it, creates the game's objects, calls Start and then Update every
 // 20 ms until the login is finished, and prints where the login got.
 using System;
