@@ -65,12 +65,12 @@ public class MailPayTests : World
         GiveMail();
         NetSender.Instance.GetMailList(0, 30);
         Assert.True(Pump(() => Mails.InBoxMail.Count == 1));
-        NetSender.Instance.SendMail("Alice", "hello", 0);
+        NetSender.Instance.SendMail("Alice", "hello", (int)NetSender.SENDMAIL_TYPE.other_email);
         Assert.True(Pump(() => Mails.InBoxMail.Count == 2));
         Assert.Equal("hello", Mails.InBoxMail[0].Text);
         Assert.Equal(1, Mails.NewMailCount);
 
-        NetSender.Instance.SendMail("Nobody", "hello", 0);
+        NetSender.Instance.SendMail("Nobody", "hello", (int)NetSender.SENDMAIL_TYPE.other_email);
         Settle();
         Assert.Equal(2, Mails.InBoxMail.Count);
     }

@@ -45,8 +45,8 @@ public class ReplyHandlingTests : World
 
     [Theory]
     [InlineData(10000, 1)]
-    [InlineData(30031, 2)]
-    [InlineData(30032, 5)]
+    [InlineData(GameServer.CodeUsed, 2)]
+    [InlineData(GameServer.CodeUnknown, 5)]
     public void RedeemResultCodes(int errorCode, int result)
     {
         GS2C_Redeem_Code_Exchange_Res res = new GS2C_Redeem_Code_Exchange_Res();
